@@ -24,7 +24,8 @@ public class ScoreUpdater : MonoBehaviour {
 		// Crossing x = 0 hands the stick over from auto-balance to touch control.
 		if(cam.transform.position.x >= 0)
 			stickmovementscript.mode	=	1;
-		if(cam.transform.position.x >= 0) {
+		// Once the stick is gone the score stays as EndGame left it, so the motors stay stopped.
+		if(cam.transform.position.x >= 0 && stickDestroyer.doesStickExist) {
 			gamecontroller.score	=	(int)(cam.transform.position.x);
 			displayscore.text		=	"SCORE : " + gamecontroller.score.ToString();
 		}
