@@ -4,6 +4,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -101,9 +102,13 @@ public class Game {
 		return g;
 	}
 
-	// As the inspector sets a script's public field.
+	// The controller's public fields, as the inspector sets them.
+	static FieldInfo Field (string name) {
+		return typeof(MainGameController).GetField(name);
+	}
+
 	void Set (string field, object value) {
-		typeof(MainGameController).GetField(field).SetValue(controller, value);
+		Field(field).SetValue(controller, value);
 	}
 
 	static GameObject Named (string prefix) {
@@ -144,8 +149,9 @@ public class Game {
 			default:			return Usage;
 		}
 		for (int i = 0; i < frames; i++) {
-			if (grounded && Named("tile"))
-				PlayerLoop.Collide(wheel, Named("tile"), true);
+			GameObject ground = Named("tile");
+			if (grounded && ground)
+				PlayerLoop.Collide(wheel, ground, true);
 			PlayerLoop.Frame();
 		}
 		return State();
@@ -162,7 +168,7 @@ public class Game {
 		stickMovement m = c.stickmovementscript;
 		Vector2 f = stick.GetComponent<Rigidbody2D>().force;
 		Vector3 p = camera.transform.position;
-		string shown = string.Join(",", screens.Where(s => ((Canvas) typeof(MainGameController).GetField(s + "Canvas").GetValue(c)).enabled));
+		string shown = string.Join(",", screens.Where(s => ((Canvas) Field(s + "Canvas").GetValue(c)).enabled));
 		string playing = string.Join(",", PlayerLoop.scene.Where(g => g.GetComponent<AudioSource>()?.isPlaying == true).Select(g => g.name));
 		return $"screen: {shown} | {score.text} | {c.highscore.text} | end score: {c.displayscore.text}\n"
 			+ $"motor: {cart.GetComponent<WheelJoint2D>().motor.motorSpeed} | stick: {(stick ? "" : "broken, ")}mode {m.mode}, reverse {m.reverseControl}, force ({f.x:F2}, {f.y:F2})\n"
