@@ -22,9 +22,7 @@ public class stickDestroyer : MonoBehaviour {
 	{
 		//This makes sure that the car stops when the stick breaks
 		if (stick && coll.collider.gameObject.tag.Equals("stick")) {
-			WheelJoint2D[]	wheelJoints;
-			wheelJoints	=	null;
-			wheelJoints	=	cart.GetComponents<WheelJoint2D>();
+			WheelJoint2D[]	wheelJoints	=	cart.GetComponents<WheelJoint2D>();
 			foreach (WheelJoint2D wj in wheelJoints) {
 				JointMotor2D motor = wj.motor;
 				motor.motorSpeed = 0;
@@ -45,7 +43,7 @@ public class stickDestroyer : MonoBehaviour {
 			
 			doesStickExist	=	false;
 			
-			gameController	=	(MainGameController) ((GameObject.Find("GameController")).GetComponent("MainGameController"));
+			gameController	=	GameObject.Find("GameController").GetComponent<MainGameController>();
 			gameController.EndGame();
 			
 		}

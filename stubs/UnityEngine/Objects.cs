@@ -73,10 +73,6 @@ public class GameObject : Object {
 		return components.FindAll(c => c is T).ConvertAll(c => (T) c).ToArray();
 	}
 
-	public Component GetComponent (string type) {
-		return components.Find(c => c.GetType().Name == type);
-	}
-
 	public static GameObject Find (string name) {
 		return PlayerLoop.scene.Find(g => g.name == name);
 	}
