@@ -30,12 +30,12 @@ public class SpawnerScript : MonoBehaviour {
 				modify_grass =	0.2f;
 			}
 			
-			GameObject temp = (GameObject) Instantiate(obj[rand], new Vector3(this.transform.position.x, this.transform.position.y, 0), Quaternion.identity);
+			GameObject tile = (GameObject) Instantiate(obj[rand], new Vector3(this.transform.position.x, this.transform.position.y, 0), Quaternion.identity);
 			// grass holds 3 variants per tile type, so it needs at least 15 entries, indexed as
 			// rand*3 + grass_rand.
-			GameObject temp2 = (GameObject) Instantiate(grass[rand*3 + grass_rand], new Vector3(this.transform.position.x, this.transform.position.y + modify_grass, 0), Quaternion.identity);
+			GameObject tileGrass = (GameObject) Instantiate(grass[rand*3 + grass_rand], new Vector3(this.transform.position.x, this.transform.position.y + modify_grass, 0), Quaternion.identity);
 			// The grass is parented to its tile so it is destroyed along with the tile.
-			temp2.transform.parent	=	temp.transform;
+			tileGrass.transform.parent	=	tile.transform;
 			
 			this.transform.position = new Vector3(this.transform.position.x + 3.75f, this.transform.position.y, 0);
 			
