@@ -60,7 +60,7 @@ public class stickMovement : MonoBehaviour {
 	void Update () {
 		// Converts degrees to radians, using 3.14 for pi. Unity gives eulerAngles.z in 0..360, so
 		// angle runs from about 0 to 6.28.
-		angle		=	3.14f * (stick.eulerAngles).z/180;
+		angle		=	3.14f * stick.eulerAngles.z/180;
 		
 		
 		int	numberOfFingers	=	Input.touchCount;
