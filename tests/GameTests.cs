@@ -1,5 +1,5 @@
-// What the game does, through the example's scene and the stand-in's frame loop, then the rules they
-// rest on. One class, so the tests run one at a time over the stand-in's static state.
+// What the game does, through the example's scene and the stand-in's frame loop, then the rules
+// they rest on. One class, so the tests run one at a time over the stand-in's static state.
 using System.Linq;
 using UnityEngine;
 using Xunit;
